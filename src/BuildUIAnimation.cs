@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// This has no overrides, so it adds no behaviour to any state.
+/// </summary>
+public class BuildUIAnimation : StateMachineBehaviour {
+}

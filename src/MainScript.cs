@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class MainScript : MonoBehaviour {
+
+    void Start() 
+    {      
+    } 
+
+
+   
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class TrackPoint : MonoBehaviour
+{
+    /////////////////////// TRACK POINT ////////////////////////
+
+    public float RotationDirection = 0;              // Rotate direction
+    public bool anticlockwise = false;               // Anti clockwise boolean        
+    public float ArmyRotationDirection;              // Army rotation direction
+
+
+    /// <summary>
+    /// GatherComponents this instance.
+    /// </summary>
+    void Start()
+    {
+       
+    }
+}

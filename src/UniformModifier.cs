@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI.ProceduralImage;
+
+[ModifierID("Uniform")]
+public class UniformModifier : ProceduralImageModifier
+{
+    [SerializeField]
+    private float radius;
+    public float Radius { get { return radius; } set { radius = value; } }
+
+    /// <summary>
+    /// The same radius on all four corners, not limited by the size of the rect.
+    /// </summary>
+    public override Vector4 CalculateRadius(Rect imageRect)
+    {
+        float r = radius;
+        return new Vector4(r, r, r, r);
+    }
+}
