@@ -22,11 +22,22 @@ public class FlameThrower : MonoBehaviour {
 		SoundsComponent = GetComponent<TowerMain>().GlobalScriptComponent.SoundsComponent;
 	}
 
+	// isEmpty is set true here every step and made false again by OnTriggerStay, so the fire
+	// shows while an enemy is inside.
+	void FixedUpdate () {
+		if (isEmpty == true) {
+			FireParticle.SetActive(false);
+		} else {
+			FireParticle.SetActive(true);
+			isEmpty = true;
+		}
+	}
+
 	void OnTriggerStay(Collider collision)
 	{
 		if (collision.gameObject.tag == "enemy")
 		{
-			// This only ever sets false; nothing here sets it back to true while the tower runs.
+			// Set false while an enemy is inside; FixedUpdate sets it back to true each step.
 			isEmpty = false;
 		}
 	}

@@ -24,12 +24,25 @@ public class Freezer : MonoBehaviour {
 		SoundsComponent = GetComponent<TowerMain>().GlobalScriptComponent.SoundsComponent;
 	}
 
+	// isEmpty is set true here every step and made false again by OnTriggerStay, so the particle
+	// shows while an enemy is inside. The sound starts once.
+	void FixedUpdate () {
+		if (isEmpty == true) {
+			FreezerParticle.SetActive(false);
+		} else {
+			FreezerParticle.SetActive(true);
+			if (isPlaying == false){
+			SoundsComponent.GetComponent<AudioSource>().PlayOneShot(SoundsComponent.FreezingSound, 0.3f);
+			isPlaying = true;}
+			isEmpty = true;
+		}
+	}
+
 	void OnTriggerStay(Collider collision)
 	{
 		if (collision.gameObject.tag == "enemy")
 		{
-			// Only cleared here, when an enemy is inside the trigger; it is never set true again
-			// here.
+			// Cleared while an enemy is inside the trigger; FixedUpdate sets it true again.
 			isEmpty = false;
 		}
 	}

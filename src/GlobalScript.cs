@@ -162,6 +162,12 @@ public class GlobalScript : MonoBehaviour
         ArmyInfoButton.onClick.AddListener(ShowArmyInfoUI);
         ArmyInfoCloseButton.onClick.AddListener(HideArmyInfoUI);
 
+        //Restart UI
+        ShowRestartConfirmButton.onClick.AddListener(ShowRestartUI);
+        CancelRestartButton.onClick.AddListener(HideRestartUI);
+        ConfirmRestartButton.onClick.AddListener(RestartGame);
+        PlayAgainButton.onClick.AddListener(RestartGame);
+
         GameOverAdvice.Add("Enemies get stronger & faster each round so be sure to\nupgrade or build new weapons\n");
         GameOverAdvice.Add("The freezer deals no damage but it slows the enemy down.\n Don't underestimate the power of these things!");
         GameOverAdviceText.text = GameOverAdvice[Random.Range(0, GameOverAdvice.Count)];

@@ -343,7 +343,7 @@ public class SuperTurret : MonoBehaviour
 
                     int EnemiesKilled = PlayerPrefs.GetInt("EnemiesKilled");
                     PlayerPrefs.SetInt("EnemiesKilled", EnemiesKilled + 1);
-
+                    TargeterComponent.TheTarget.GetComponent<Enemy>().EnemyKill();
 
                     TargeterComponent.badguys.Remove(GetComponent<Targeter>().TheTarget);
                     TargeterComponent.airenemies.Remove(GetComponent<Targeter>().TheTarget);

@@ -1,0 +1,13 @@
+// Stand-in for Unity's UnityEngine.EventSystems BaseEventData and PointerEventData.
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Unity's UnityEngine.UI.Image.
+namespace UnityEngine.UI
+{
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+    }
+}

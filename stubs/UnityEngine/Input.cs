@@ -1,0 +1,51 @@
+// Stand-in for Unity's Input, KeyCode and Touch: the host sets the mouse and keys (SetMouse, PressKey).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+
+    public struct Touch
+    {
+        public int fingerId;
+        public Vector2 position;
+    }
+
+    public static class Input
+    {
+        static bool hostDown, down, lastDown, pressed, released;
+        static readonly List<KeyCode> queued = new List<KeyCode>(), keysDown = new List<KeyCode>();
+
+        public static Vector3 mousePosition { get; private set; }
+        public static bool multiTouchEnabled { get; set; } = true;
+        public static int touchCount { get { return down ? 1 : 0; } }
+
+        public static bool GetMouseButton(int button) { return button == 0 && down; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && pressed; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && released; }
+        public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
+        public static Touch GetTouch(int index) { return new Touch { fingerId = index, position = mousePosition }; }
+
+        // Host-facing (not Unity API).
+        public static void SetMouse(Vector3 screenPosition, bool isDown) { mousePosition = screenPosition; hostDown = isDown; }
+        public static void PressKey(KeyCode key) { queued.Add(key); }
+
+        internal static void BeginFrame()
+        {
+            down = hostDown;
+            pressed = down && !lastDown;
+            released = !down && lastDown;
+            lastDown = down;
+            keysDown.Clear();
+            keysDown.AddRange(queued);
+            queued.Clear();
+        }
+        internal static void Reset()
+        {
+            hostDown = down = lastDown = pressed = released = false;
+            queued.Clear(); keysDown.Clear();
+            mousePosition = Vector3.zero;
+            multiTouchEnabled = true;
+        }
+    }
+}
