@@ -119,8 +119,11 @@ public class UniqueSaveManager : MonoBehaviour
         if (TileBuild == "Missile") { return BuildScript.Missiles[level]; }
         if (TileBuild == "Freezer") { return BuildScript.Freezers[level]; }
         if (TileBuild == "Superturret") { return BuildScript.SuperTurrets[level]; }
-        if (TileBuild == "FlameThrower") { return BuildScript.FlameThrower; }
-        return BuildScript.Bubblegun;
+
+        //The flamethrower and bubble gun reach their level through the upgrade chain
+        GameObject Tower = TileBuild == "FlameThrower" ? BuildScript.FlameThrower : BuildScript.Bubblegun;
+        for (int i = 1; i < level; i++) { Tower = Tower.GetComponent<TowerUpgrade>().NextUpgrade; }
+        return Tower;
     }
 
     string SavePath(string name, int i)

@@ -20,11 +20,15 @@ public abstract class ES2Type
 		throw new NotSupportedException("ES2: " + GetType().Name + " cannot load into an existing object");
 	}
 
-	// A component gets a new GameObject to live on, as in Unity; anything else is constructed.
+	// A component gets a new, inactive GameObject to live on (no messages run on it); anything else is constructed.
 	protected static T GetOrCreate<T>()
 	{
 		if (typeof(Component).IsAssignableFrom(typeof(T)))
-			return (T)(object)new GameObject(typeof(T).Name).AddComponent(typeof(T));
+		{
+			GameObject holder = new GameObject(typeof(T).Name);
+			holder.SetActive(false);
+			return (T)(object)holder.AddComponent(typeof(T));
+		}
 		return Activator.CreateInstance<T>();
 	}
 }
