@@ -25,13 +25,13 @@ public class Freezer : MonoBehaviour {
 	}
 
 	// isEmpty is set true here every step and made false again by OnTriggerStay, so the particle
-	// shows while an enemy is inside. The sound starts once.
+	// shows while an enemy is inside. The sound starts once, with weapon sounds on.
 	void FixedUpdate () {
 		if (isEmpty == true) {
 			FreezerParticle.SetActive(false);
 		} else {
 			FreezerParticle.SetActive(true);
-			if (isPlaying == false){
+			if (isPlaying == false && SoundsComponent.WeaponSounds){
 			SoundsComponent.GetComponent<AudioSource>().PlayOneShot(SoundsComponent.FreezingSound, 0.3f);
 			isPlaying = true;}
 			isEmpty = true;

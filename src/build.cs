@@ -1399,6 +1399,7 @@ public class build : MonoBehaviour
         Particles[0].SetActive(false);
         Particles[0].SetActive(true);
         DisableBuilder();
+        PreviousSelectedTile = null;
     }
 
     void Upgrade()
