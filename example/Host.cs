@@ -96,7 +96,9 @@ public static class Host
         Selectable s = (Selectable)g.GetComponent<Button>() ?? g.GetComponent<Toggle>();
         string said = s.interactable ? "" : name + " is not interactable\n";
         EventSystem.current.PointerOverUI = true;
-        ((IPointerClickHandler)s).OnPointerClick(new PointerEventData(EventSystem.current));
+        // As Unity's event system, a handler's exception is logged and the game goes on.
+        try { ((IPointerClickHandler)s).OnPointerClick(new PointerEventData(EventSystem.current)); }
+        catch (Exception e) { Debug.LogException(e); }
         Steps(15);
         EventSystem.current.PointerOverUI = false;
         return said;
