@@ -156,8 +156,12 @@ public static class Host
             if (Engine.Objects.Any(o => o.name == island && o.transform.parent == null))
                 sb.Append("island: ").Append(island).Append(" (skybox ").Append(RenderSettings.skybox ? RenderSettings.skybox.name : "none").Append(")\n");
         var buttons = new List<string>();
+        var tiles = new List<string>();
+        int gems = 0;
+        BuildRange disc = null;
         foreach (GameObject g in Engine.Objects)
         {
+            if (disc == null) disc = g.GetComponent<BuildRange>();
             if (!g.activeInHierarchy) continue;
             Button bt = g.GetComponent<Button>();
             if (bt != null) buttons.Add(g.name + (bt.interactable ? "" : "(off)"));
@@ -167,19 +171,12 @@ public static class Host
             if (s != null) sb.Append(g.name).Append(" = ").Append(s.value.ToString("0.##", CultureInfo.InvariantCulture)).Append('\n');
             Toggle tg = g.GetComponent<Toggle>();
             if (tg != null) sb.Append(g.name).Append(tg.isOn ? " [on]" : " [off]").Append('\n');
-        }
-        var tiles = new List<string>();
-        int gems = 0;
-        foreach (GameObject g in Engine.Objects)
-        {
-            if (!g.activeInHierarchy) continue;
             if (g.CompareTag("Gem")) gems++;
             Tile tile = g.GetComponent<Tile>();
             if (tile == null || g.transform.parent == null) continue;
             TowerMain tower = g.transform.childCount > 0 ? g.transform.GetChild(0).GetComponent<TowerMain>() : null;
             tiles.Add(g.name + (tower != null ? " (" + tower.TowerName + " " + tower.level + ")" : tile.buildable ? "" : " (not buildable)"));
         }
-        BuildRange disc = Engine.Objects.Select(o => o.GetComponent<BuildRange>()).FirstOrDefault(r => r != null);
         if (disc != null && disc.gameObject.activeInHierarchy && disc.transform.position.y < 100)
             sb.Append("range disc: ").Append(disc.RangeColor == Color.red ? "red" : disc.RangeColor == Color.blue ? "blue" : disc.RangeColor == Color.yellow ? "yellow" : "white").Append('\n');
         if (tiles.Count > 0) sb.Append("tiles: ").Append(string.Join(", ", tiles)).Append('\n');
