@@ -28,6 +28,9 @@ public class TowerMain : MonoBehaviour
     /// </summary>
     public System.Collections.IEnumerator Remove()
     {
+        //Stop the weapon before its lines go
+        DisableTower();
+
         //Destroy line
         if (TowerName == "Laser")
         {
