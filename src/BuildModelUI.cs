@@ -293,7 +293,7 @@ public class BuildModelUI : MonoBehaviour {
         float speed = 1.4f;
 
         float t = 0;
-        while (speed + 0.1f > t)
+        while (speed + 0.1f > t && SelectedTower)
         {
             DamageCurrentValue.value = Mathf.Lerp(DamageCurrentValue.value, SelectedTower.GetComponent<TowerStats>().Damage, t / speed);
             FirerateCurrentValue.value = Mathf.Lerp(FirerateCurrentValue.value, SelectedTower.GetComponent<TowerStats>().FireRate, t / speed);
