@@ -589,6 +589,7 @@ public class build : MonoBehaviour
                     AddSoldierButton.transform.GetChild(1).gameObject.SetActive(true);
                     GameObject NewSoldier = Object.Instantiate(Soldier, new Vector3(1f, 0.22f, 5f), Soldier.transform.rotation);
                     NewSoldier.GetComponent<soldier>().damage = SoldierDamage;
+                    if (Deployed) NewSoldier.tag = "soldierDead"; // joins the army out there fallen, healed with the others
                     SoldierCount++;
                     AddSoldierDelayTime = 0f;
                     AddSoldierButton.interactable = true;
