@@ -29,12 +29,12 @@ private bool isPlaying;
 	
 	/// <summary>
 	/// isEmpty is set true here every step and made false again by OnTriggerStay. The sound starts
-	/// once, on the first step with an enemy inside.
+	/// once, on the first step with an enemy inside, with weapon sounds on.
 	/// </summary>
 	void FixedUpdate () {
 		if (isEmpty == true) {
 		} else {
-			if (isPlaying == false){
+			if (isPlaying == false && GlobalScriptComponent.SoundsComponent.WeaponSounds){
 			GlobalScriptComponent.SoundsComponent.GetComponent<AudioSource>().loop = true;
 			GlobalScriptComponent.SoundsComponent.GetComponent<AudioSource>().PlayOneShot(GlobalScriptComponent.SoundsComponent.FreezingSound, 0.3f);
 			isPlaying = true;}
