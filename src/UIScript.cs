@@ -280,7 +280,8 @@ public class UIScript : MonoBehaviour
 
 	public void AddBonusCoins(){
 		Application.OpenURL("itms-apps://itunes.apple.com/app/protect-the-tree/idYOUR_APP_ID");
-		PlayerPrefs.SetInt ("money", 500);
+		GameObject.FindWithTag ("Money").GetComponent<Money> ().AddMoney (500);
+		GameObject.FindWithTag ("Money").GetComponent<Money> ().SaveMoney ();
 		PlayerPrefs.SetInt ("RateDontAskAgain", 1);
 	}
 

@@ -78,12 +78,13 @@ public class ShopTests
             Assert.True(Game.Shown("Review"));
             game.Do("press DontAskAgainButton");
             Assert.Equal(1, PlayerPrefs.GetInt("RateDontAskAgain"));
-            Assert.Equal(250, PlayerPrefs.GetInt("money"));
+            AssertBalance(250, 100);
             game.Do("show");
 
+            // The bonus goes to the balance and its save
             game.Do("press RateButton", "press AddBonusCoinsButton");
             Assert.Contains("log: OpenURL itms-apps://", game.Do("show"));
-            Assert.Equal(500, PlayerPrefs.GetInt("money"));
+            AssertBalance(750, 100);
             Assert.Equal(1, PlayerPrefs.GetInt("RateDontAskAgain"));
         }
     }
