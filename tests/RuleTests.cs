@@ -99,6 +99,23 @@ public class RuleTests
         }
     }
 
+    // Missiles and turret shots aim at a flyer's plane body, and bring it down there
+    [Fact]
+    public void MissilesAndAirPerkShotsBringDownAFlyer()
+    {
+        using (var game = new Game())
+        {
+            game.Do("wait 6", "press AddCoinsButton", "press CoinPackage1Button", "press CloseGemConversionButton",
+                "tap Tile5", "press MissileInfo", "press BuildMissileButton", "tap Tile2", "press TurretInfo", "press BuildTurretButton",
+                "tap Tile2", "press OpenUpgradeButton", "press AddAirPerkButton", "tap Sea");
+            Enemy shot = Put(-1, At("Tile1"), 100, 0, true);
+            Enemy missiled = Put(-1, At("Tile5", -3), 100, 0, true);
+            game.Do("wait 5");
+            Assert.True(shot == null && missiled == null);
+            Assert.Equal(2, PlayerPrefs.GetInt("EnemiesKilled"));
+        }
+    }
+
     [Fact]
     public void FreezesStackToAFloorAndThePauseGivesTheFrozenSpeedBack()
     {

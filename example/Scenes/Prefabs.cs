@@ -225,7 +225,8 @@ static class Prefabs
         GameObject e = Go(name);
         var en = e.AddComponent<Enemy>();
         en.air = air; en.health = en.OriginalHealth = health; en.speed = en.OriginalSpeed = speed; en.distance = 100;
-        Box(e, new Vector3(0.5f, 0.5f, 0.5f), true);
+        // A flyer's box reaches from the ground, where the ranges are, up to the plane body the shots aim at.
+        Box(e, new Vector3(0.5f, air ? 1.7f : 0.5f, 0.5f), true, new Vector3(0, air ? 0.6f : 0, 0));
         GameObject body = Go(air ? "Plane" : "Body", e, 0, air ? 1f : 0.3f, 0);
         if (air) Go("PlaneBody", body, 0, 0.2f, 0);
         Look(body, air ? "AirEnemy" : "Enemy");
