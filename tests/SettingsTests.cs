@@ -39,8 +39,10 @@ public class SettingsTests
             string heard = game.Do("press CloseMenuButton", "press AddCoinsButton", "press CoinPackage2Button", "press CloseGemConversionButton",
                 "tap Tile2", "press BuildTurretButton", "tap Tile12", "press LaserInfo", "press BuildLaserButton",
                 "tap Tile5", "press FreezerInfo", "press RotateTowerButton", "press RotateTowerButton", "press BuildFreezerButton",
-                "press NextRound", "wait 20", "show");
+                "tap Tile3", "press WeaponTabButton2", "press BubblegunInfo", "press RotateTowerButton", "press RotateTowerButton",
+                "press BuildBubblegunButton", "press NextRound", "wait 20", "show");
             Assert.Contains("Tile2 (Turret 1)", heard);
+            Assert.Contains("Tile3 (Bubblegun 1)", heard);
             Assert.Contains("Tile5 (Freezer 1)", heard);
             Assert.Contains("Tile12 (Laser 1)", heard);
             Assert.Contains("sound: EnemyDeathSound", heard);
@@ -102,7 +104,9 @@ public class SettingsTests
             game.Do("drag NotificationPanel(Clone) -40");
             Assert.Equal(2, Rows.Length);
             Assert.Equal(1f, row.GetComponent<CanvasGroup>().alpha);
-            game.Do("drag NotificationPanel(Clone) -100");
+            Assert.Equal(125f, row.GetComponent<RectTransform>().anchoredPosition.x);
+            // Dragged past fully faded: removed
+            game.Do("drag NotificationPanel(Clone) -150");
             Assert.Single(Rows);
 
             game.Do("wait 5");

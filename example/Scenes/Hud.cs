@@ -88,6 +88,9 @@ class Hud
         n.SoundsManager = h.Sounds;
         n.NotificationsScoll = Ui("NotificationsScoll", canvas);
         n.NotificationsContent = Ui("NotificationsContent", n.NotificationsScoll);
+        // Where the layout puts each row: a row made at the origin lies at x 125 in the content, where
+        // NotificationPanel bounces it back to (and slides it out from, to -125).
+        n.NotificationsContent.transform.position = new Vector3(-125, 0, 0);
         Img("NotificationsTop", n.NotificationsContent).color = new Color(0.94f, 0.94f, 0.94f);
         GameObject row = Ui("NotificationPanel", n.NotificationsScoll, false);
         row.AddComponent<Image>();

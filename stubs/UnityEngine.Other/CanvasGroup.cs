@@ -1,9 +1,10 @@
-// Stand-in for Unity's CanvasGroup.
+// Stand-in for Unity's CanvasGroup; alpha stays within 0..1, as Unity keeps it.
 namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
     {
-        public float alpha = 1f;
+        [SerializeField] float m_Alpha = 1f;
+        public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
         public bool interactable = true;
     }
 }
