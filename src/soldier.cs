@@ -12,11 +12,13 @@ public class soldier : MonoBehaviour
 
     GlobalScript GlobalScriptComponent;
     Quaternion StartRotation;
+    Vector2 TrackEnd;                                // Far end of the track, where the enemies come out
 
     void Start()
     {
         GlobalScriptComponent = GameObject.FindWithTag("GlobalScript").GetComponent<GlobalScript>();
         StartRotation = transform.rotation;
+        TrackEnd = PlayerPrefs.GetString("map") == "mini_island" ? new Vector2(-2f, -15f) : new Vector2(9f, -4f);
     }
 
     void Update()
@@ -25,6 +27,12 @@ public class soldier : MonoBehaviour
         if (deploy && !dead)
         {
             transform.Translate(Vector3.forward * speed * Time.deltaTime);
+
+            //Met no enemy by the far end: fall as after a hit
+            if (Vector2.Distance(new Vector2(transform.position.x, transform.position.z), TrackEnd) < 0.3f)
+            {
+                Fall();
+            }
         }
     }
 
