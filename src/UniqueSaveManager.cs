@@ -6,6 +6,7 @@ public class UniqueSaveManager : MonoBehaviour
     /////////////////////// SAVE MANAGER ////////////////////////
 
     public build BuildScript;                        // Build script, holds the tower prefabs
+    bool TowersLoaded;                               // The saved towers are back on their tiles
 
     void Start()
     {
@@ -71,6 +72,16 @@ public class UniqueSaveManager : MonoBehaviour
                     }
                 }
             }
+        }
+        TowersLoaded = true;
+    }
+
+    void OnApplicationQuit()
+    {
+        //Keep the towers as they stand (a perk bought since the last save too), once they are back
+        if (TowersLoaded)
+        {
+            Save();
         }
     }
 

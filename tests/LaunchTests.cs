@@ -159,9 +159,10 @@ public class LaunchTests
         {
             game.Do("wait 6", "press NextRound", "wait 30",
                 "tap Tile2", "press BuildTurretButton", "tap Tile2", "press OpenUpgradeButton", "wait 1.5", "press UpgradeButton", "wait 6",
+                "tap Tile3", "press BuildTurretButton",
+                // Bought last: kept by the save on quitting
                 "tap Tile2", "press OpenUpgradeButton", "press AddLaserPerkButton", "press CloseUpgradeButton");
             TowerOn("Tile2").GetComponent<TowerCoins>().CoinsEarned = 7;
-            game.Do("tap Tile3", "press BuildTurretButton");
             int round = Round, tree = Tree, coins = Game.Coins, gems = Game.Gems;
             float enemyHealth = EnemyHealth, enemySpeed = ES2.Load<float>("enemy.es?tag=speed");
             Assert.Equal(2, round);
