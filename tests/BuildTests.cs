@@ -168,6 +168,15 @@ public class BuildTests
             game.Do("tap Tile2");
             Assert.True(Game.Shown("BuildUI"));
         }
+        // A laser, and a turret sold as soon as its panel opens: no exception
+        using (var game = new Game())
+        {
+            game.Do("wait 6", "tap Tile3", "press LaserInfo", "press BuildLaserButton", "tap Tile3", "press OpenUpgradeButton", "wait 2",
+                "press DeleteButton", "tap Tile2", "press TurretInfo", "press BuildTurretButton", "tap Tile2", "press OpenUpgradeButton",
+                "press DeleteButton");
+            Assert.Equal(100, Game.Coins);
+            Assert.DoesNotContain("Exception", game.Do("wait 2", "show"));
+        }
     }
 
     [Fact]
