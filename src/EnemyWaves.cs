@@ -94,15 +94,6 @@ public class EnemyWaves : MonoBehaviour
 
         GlobalScriptComponent = GlobalScript.GetComponent<GlobalScript>();
 
-        // Google Analytics
-
-        googleAnalytics.StartSession();
-        googleAnalytics.LogScreen("Wave: " + WaveLevel + " | Coins: " + PlayerPrefs.GetInt("money") + " | Best: " + BestRound + " | Map: " + PlayerPrefs.GetString("map") + " | Gems: " + ES2.Load<int>("gemsdata.es?encrypt=true&password=CHANGE_ME_SAVE_PASSWORD"));
-        googleAnalytics.LogEvent("Best", "Wave", PlayerPrefs.GetInt("BestRound").ToString(), 5);
-        googleAnalytics.LogEvent("Current", "Wave", WaveLevel.ToString(), 5);
-
-        SpecialEnemiesSpawned = 0;
-
         if (PlayerPrefs.GetString("map") == "meadow_island")
         {
             BestRound = PlayerPrefs.GetInt("BestRound");
@@ -115,6 +106,16 @@ public class EnemyWaves : MonoBehaviour
         {
             BestRound = PlayerPrefs.GetInt("MiniBestRound");
         }
+
+        // Google Analytics
+
+        googleAnalytics.StartSession();
+        googleAnalytics.LogScreen("Wave: " + WaveLevel + " | Coins: " + PlayerPrefs.GetInt("money") + " | Best: " + BestRound + " | Map: " + PlayerPrefs.GetString("map") + " | Gems: " + ES2.Load<int>("gemsdata.es?encrypt=true&password=CHANGE_ME_SAVE_PASSWORD"));
+        googleAnalytics.LogEvent("Best", "Wave", PlayerPrefs.GetInt("BestRound").ToString(), 5);
+        googleAnalytics.LogEvent("Current", "Wave", WaveLevel.ToString(), 5);
+
+        SpecialEnemiesSpawned = 0;
+
         if (PlayerPrefs.GetString("map") == "")
         { // SpawnPoint for Meadow and Candy Island
             EnemyPosition = 9;
@@ -189,7 +190,7 @@ public class EnemyWaves : MonoBehaviour
 
             if (PlayerPrefs.GetInt("TutorialNotification1") == 1)
             {
-                if (WaveLevel == 1)
+                if (WaveLevel == 2)
                 {
                     StartCoroutine(TutorialNotification1());
                 }
@@ -295,7 +296,7 @@ public class EnemyWaves : MonoBehaviour
                 if (!GlobalScriptComponent.WavePaused)
                 {
                     InstantiateCount++;
-                    SpawnedAirEnemy = Instantiate(SpecialEnemies[0], new Vector3(9f, .22f, -4.02f), Quaternion.identity);
+                    SpawnedAirEnemy = Instantiate(SpecialEnemies[0], new Vector3(SpawnPoint.x, .22f, SpawnPoint.z - .02f), Quaternion.identity);
                     SpawnedAirEnemy.SetActive(true);
                 }
 
@@ -402,7 +403,7 @@ public class EnemyWaves : MonoBehaviour
                 Enemy.GetComponent<Enemy>().OriginalHealth += 100f;
                 Enemy.GetComponent<Enemy>().OriginalSpeed += 0.1f;
             }
-            else if (WaveLevel > 3)
+            else if (WaveLevel > 3 && WaveLevel <= 10)
             {
                 Enemy.GetComponent<Enemy>().OriginalHealth *= 1.15f;
                 Enemy.GetComponent<Enemy>().OriginalSpeed += 0.1f;

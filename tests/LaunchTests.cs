@@ -130,6 +130,12 @@ public class LaunchTests
                 }
                 Assert.True(Vector3.Distance(enemy.transform.position, spawn) < 0.2f, enemy.transform.position.ToString());
             }
+
+            // The third round's flyer comes out at Mini Island's own spawn point too.
+            game.Do("press MenuButton", "press MiniIslandButton", "wait 4", "press NextRound", "wait 40", "press NextRound", "wait 40",
+                "press NextRound", "wait 2");
+            GameObject flyer = Engine.Objects.First(o => o.activeInHierarchy && o.GetComponent<Enemy>()?.air == true);
+            Assert.True(Vector3.Distance(flyer.transform.position, new Vector3(-2, 0.22f, -15)) < 0.5f, flyer.transform.position.ToString());
         }
     }
 

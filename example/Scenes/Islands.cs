@@ -15,7 +15,6 @@ static class Islands
     {
         public string Name, Tag;
         public float[] Track;        // x, z pairs: spawn, corners, tree
-        public float[] AirTrack;     // the air enemy's own way in, if it spawns off the track
         public float[] Tiles;        // x, z pairs: Tile1, Tile2, ...
         public int[] Blocked;        // tiles that are not buildable (1-based)
     }
@@ -40,7 +39,6 @@ static class Islands
     {
         Name = "Mini Island", Tag = "MiniIslandMap",
         Track = new float[] { -2, -15, -2, 12 },
-        AirTrack = new float[] { 9, -4, -2, -4, -2, 12 },
         Tiles = new float[] { 0, -5, -1, -12, -3, -10, -1, -8, -3, -6, -1, -2, -3, 0, -1, 3, -3, 5, -1, 8, 2, -3, 4, -5 },
         Blocked = new[] { 3, 9 },
     };
@@ -66,8 +64,7 @@ static class Islands
         }
 
         GameObject track = Go("Track", root);
-        Points(track, island.Track, true);
-        if (island.AirTrack != null) Points(track, island.AirTrack, false);
+        Points(track, island.Track);
 
         // The tree at the end of the track; enemies that reach it hurt it.
         float[] tr = island.Track;
@@ -102,20 +99,20 @@ static class Islands
         return new Vector3((float)Math.Round(Math.Sin(r)), 0, (float)Math.Round(Math.Cos(r)));
     }
 
-    // A TrackPoint at the spawn, then an E and (on the main track) an A point at each corner.
-    static void Points(GameObject track, float[] p, bool main)
+    // A TrackPoint at the spawn, then an E and an A point at each corner.
+    static void Points(GameObject track, float[] p)
     {
         int n = p.Length / 2;
         float first = Heading(p[0], p[1], p[2], p[3]);
-        Point(track, "Spawn" + (main ? "" : "Air"), new Vector3(p[0], 0, p[1]), first, (first + 180) % 360);
+        Point(track, "Spawn", new Vector3(p[0], 0, p[1]), first, (first + 180) % 360);
         for (int i = 1; i < n - 1; i++)
         {
             var corner = new Vector3(p[2 * i], 0, p[2 * i + 1]);
             float into = Heading(p[2 * i - 2], p[2 * i - 1], p[2 * i], p[2 * i + 1]);
             float outOf = Heading(p[2 * i], p[2 * i + 1], p[2 * i + 2], p[2 * i + 3]);
-            string name = (main ? "Corner" : "AirCorner") + i;
+            string name = "Corner" + i;
             Point(track, name + "E", corner + Dir(into) * 0.35f, outOf, (outOf + 180) % 360);
-            if (main) Point(track, name + "A", corner - Dir(outOf) * 0.3f, into, (into + 180) % 360);
+            Point(track, name + "A", corner - Dir(outOf) * 0.3f, into, (into + 180) % 360);
         }
     }
 
