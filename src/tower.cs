@@ -45,6 +45,7 @@ public class tower : MonoBehaviour
 			if (CurrentRound > BestRound) 
 			{
 				PlayerPrefs.SetInt("BestRound", CurrentRound);
+				BestRound = CurrentRound;
 			}
 			
 			if (Social.localUser.authenticated)
@@ -59,6 +60,7 @@ public class tower : MonoBehaviour
 			if (CurrentRound > BestRound) 
 			{
 				PlayerPrefs.SetInt("CandyBestRound", CurrentRound);
+				BestRound = CurrentRound;
 			}
 			
 			if (Social.localUser.authenticated)
@@ -73,6 +75,7 @@ public class tower : MonoBehaviour
 			if (CurrentRound > BestRound) 
 			{
 				PlayerPrefs.SetInt("MiniBestRound", CurrentRound);
+				BestRound = CurrentRound;
 			}
 			
 			if (Social.localUser.authenticated)
@@ -157,6 +160,7 @@ public class tower : MonoBehaviour
 			if (CurrentRound > BestRound) 
 			{
 				PlayerPrefs.SetInt("BestRound", CurrentRound);
+				BestRound = CurrentRound;
 			}
 				
 			if (Social.localUser.authenticated)
@@ -171,6 +175,7 @@ public class tower : MonoBehaviour
 			if (CurrentRound > BestRound) 
 			{
 				PlayerPrefs.SetInt("CandyBestRound", CurrentRound);
+				BestRound = CurrentRound;
 			}
 				
 			if (Social.localUser.authenticated)
@@ -185,6 +190,7 @@ public class tower : MonoBehaviour
 			if (CurrentRound > BestRound) 
 			{
 				PlayerPrefs.SetInt("MiniBestRound", CurrentRound);
+				BestRound = CurrentRound;
 			}
 				
 			if (Social.localUser.authenticated)

@@ -98,6 +98,7 @@ public class RoundTests
             Assert.Equal("4", Game.TextOf("CurrentRoundText"));
             Assert.Equal("0", Game.TextOf("EnemiesKilledText"));
             Assert.Equal(4, PlayerPrefs.GetInt("BestRound"));
+            Assert.Equal("4", Game.TextOf("BestRoundText"));
             Assert.All(Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<Enemy>() != null), o => Assert.Equal(0f, o.GetComponent<Enemy>().speed));
 
             game.Do("quit");
