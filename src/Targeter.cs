@@ -40,7 +40,7 @@ public class Targeter : MonoBehaviour {
 
         }
 
-        airenemies.RemoveAll(item => item == null);
+        airenemies.RemoveAll(item => item == null || item.active == false);
     }
 
     void OnTriggerEnter(Collider collision)

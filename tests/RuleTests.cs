@@ -81,6 +81,10 @@ public class RuleTests
             Enemy flyer = Put(-1, At("Tile3"), 100, 0, true);
             game.Do("wait 0.2");
             Assert.Equal(flyer.gameObject, laser.TheTarget);
+            // A flyer taken out of play leaves the list, and the ground enemy is next.
+            flyer.gameObject.SetActive(false);
+            game.Do("wait 0.1");
+            Assert.Equal(Waves.EnemyPoolObjects[0], laser.TheTarget);
 
             Put(1, At("Tile2"), 50, 0, true);
             game.Do("wait 0.1");
