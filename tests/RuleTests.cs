@@ -52,15 +52,16 @@ public class RuleTests
         {
             game.Do("wait 6");
             EnemyWaves w = Waves;
-            var expected = new[] { (100f, 1f), (100f, 1.1f), (200f, 1.2f), (230f, 1.3f) };
-            for (int round = 1; round <= 4; round++)
+            // Past round ten the health grows less and the speed more.
+            var expected = new[] { (1, 100f, 1f), (2, 100f, 1.1f), (3, 200f, 1.2f), (4, 230f, 1.3f), (11, 253f, 2f) };
+            foreach (var (round, health, speed) in expected)
             {
                 w.WaveLevel = round;
                 w.ResetEnemy();
                 Assert.All(w.EnemyPoolObjects, o =>
                 {
-                    Assert.Equal(expected[round - 1].Item1, o.GetComponent<Enemy>().OriginalHealth, 3);
-                    Assert.Equal(expected[round - 1].Item2, o.GetComponent<Enemy>().OriginalSpeed, 3);
+                    Assert.Equal(health, o.GetComponent<Enemy>().OriginalHealth, 3);
+                    Assert.Equal(speed, o.GetComponent<Enemy>().OriginalSpeed, 3);
                 });
             }
         }
