@@ -285,7 +285,7 @@ public class Laser : MonoBehaviour
             // the next frame.
             if (PreviousTarget != GetComponent<Targeter>().TheTarget)
             {
-                PreviousTarget.GetComponent<Enemy>().speed = PreviousSpeed;
+                if (PreviousTarget)PreviousTarget.GetComponent<Enemy>().speed = PreviousSpeed;
                 FreezeOnce = false;
             }
         }

@@ -41,8 +41,8 @@ public class Missile : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        // The timer stops growing at 4 seconds, so a FireDelay above 4 would never be reached.
-        if (FireDelayTime < 4) {
+        // The timer stops at FireDelay, so the tower fires as soon as a target comes.
+        if (FireDelayTime < FireDelay) {
             FireDelayTime += Time.deltaTime;
         }
         if (active) {

@@ -69,11 +69,11 @@ public class SuperTurret : MonoBehaviour
         linePoints2.Add(FirePoint.transform.position);
         linePoints2.Add(FirePoint.transform.position);
         Line = new VectorLine("MyLine2", linePoints, null, 3, LineType.Continuous);
-        Line.SetColor(Color.red);
+        Line.SetColor(LaserColor);
         Line.Draw3DAuto();
 
         FreezeLine = new VectorLine("MyLine3", linePoints2, null, 5, LineType.Continuous);
-        FreezeLine.SetColor(Color.blue);
+        FreezeLine.SetColor(FreezeLaserColor);
         FreezeLine.Draw3DAuto();
 
     }
@@ -81,7 +81,7 @@ public class SuperTurret : MonoBehaviour
     void Update()
     {
 
-        if (FireDelayTime < 4f)
+        if (FireDelayTime < FireDelay)
         {
             FireDelayTime += Time.deltaTime;
         }
@@ -411,7 +411,10 @@ public class SuperTurret : MonoBehaviour
 
             if (PreviousTarget != GetComponent<Targeter>().TheTarget)
             {
-                PreviousTarget.GetComponent<Enemy>().speed = PreviousSpeed;
+                if (PreviousTarget)
+                {
+                    PreviousTarget.GetComponent<Enemy>().speed = PreviousSpeed;
+                }
                 FreezeOnce = false;
             }
         }

@@ -91,8 +91,8 @@ public class turret : MonoBehaviour {
             ActivateFreezeLaser();
         }
 
-        StartCoroutine(RunTower());
         SoundsComponent = TowerMainComponent.GlobalScriptComponent.SoundsComponent;
+        StartCoroutine(RunTower());
     }
 
     /// <summary>
@@ -152,9 +152,8 @@ public class turret : MonoBehaviour {
     { 
         while (active == true)
         {
-            // Accumulation stops once the timer reaches 4, so a FireDelay above roughly 4 seconds
-            // is never met and the tower never fires.
-            if(FireDelayTime < 4)
+            // The timer stops at FireDelay, so the tower fires as soon as a target comes.
+            if(FireDelayTime < FireDelay)
             {
                 FireDelayTime += Time.deltaTime;
             }
@@ -532,7 +531,10 @@ public class turret : MonoBehaviour {
 
             if(PreviousTarget != GetComponent<Targeter>().TheTarget)
             {
-                PreviousTarget.GetComponent<Enemy>().speed = PreviousSpeed;
+                if(PreviousTarget)
+                {
+                    PreviousTarget.GetComponent<Enemy>().speed = PreviousSpeed;
+                }
                 FreezeOnce = false;
             }
         }
