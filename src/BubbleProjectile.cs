@@ -55,7 +55,7 @@ public class BubbleProjectile : MonoBehaviour {
 			if (enemy.tag != "enemyDead")
 			{
 				enemy.transform.position = new Vector3 (enemy.transform.position.x, Mathf.Lerp(0.22f, 4f, t / speed), enemy.transform.position.z);
-                enemy.transform.GetChild(0).rotation = Quaternion.Euler(enemy.transform.rotation.x, enemy.transform.rotation.y, Mathf.Lerp(0, 720, t / speed));
+                enemy.transform.GetChild(0).rotation = Quaternion.Euler(enemy.transform.eulerAngles.x, enemy.transform.eulerAngles.y, Mathf.Lerp(0, 720, t / speed));
 			}
 			else
 			{

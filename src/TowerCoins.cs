@@ -110,7 +110,7 @@ public class TowerCoins : MonoBehaviour
 
         while (0.6f > t)
         {
-            CoinsCollect.transform.rotation = Quaternion.Euler(new Vector3(0, Mathf.Lerp(CoinObject.transform.localRotation.y, 720, t / speed), 0));
+            CoinsCollect.transform.rotation = Quaternion.Euler(new Vector3(0, Mathf.Lerp(CoinObject.transform.localEulerAngles.y, 720, t / speed), 0));
             t += Time.deltaTime;
             yield return null;
         }
