@@ -85,12 +85,13 @@ public class MapChange : MonoBehaviour
         float speed = 0.2f;
         float t = 0.0f;
         // t / speed reaches 1 at 0.2 s. Lerp clamps there, so alpha is then exactly 0 and the
-        // equality check below can succeed. The 0.3 bound leaves frames for that to happen.
+        // equality check below succeeds. t is stepped before the fade, so a frame that leaves t
+        // under 0.3 but short of 0.2 is followed by another, however long the frames.
         while (t < 0.3f)
         {
+            t += Time.deltaTime;
             GetComponent<UIScript>().MenuUI.GetComponent<RectTransform>().localScale = new Vector3(Mathf.Lerp(1f, 3f, t / speed), Mathf.Lerp(1f, 3f, t / speed), Mathf.Lerp(1f, 3f, t / speed));
             GetComponent<UIScript>().MenuUI.GetComponent<CanvasGroup>().alpha = Mathf.Lerp(1f, 0f, t / speed);
-            t += Time.deltaTime;
             if (GetComponent<UIScript>().MenuUI.GetComponent<CanvasGroup>().alpha == 0)
             {
                 StartCoroutine(MapTransition());
@@ -106,12 +107,13 @@ public class MapChange : MonoBehaviour
         float speed = 1f;
         float t = 0.0f;
         bool complete = false;
-        // The camera moves from z -20 to 10 with smoothing over 1 s. Running to 1.1 s keeps
-        // clamped frames at exactly 10, so complete is set and the scene load is reached.
+        // The camera moves from z -20 to 10 with smoothing over 1 s. t is stepped before the move,
+        // so the last frame, at 1.1 s or past it, puts it at exactly 10, complete is set and the
+        // scene load is reached.
         while (t < 1.1f)
         {
-            Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, Mathf.Lerp(-20, 10, Mathf.SmoothStep(0, 1, t / speed)));
             t += Time.deltaTime;
+            Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, Mathf.Lerp(-20, 10, Mathf.SmoothStep(0, 1, t / speed)));
             if (Camera.main.transform.position.z == 10) complete = true;
             yield return null;
         }

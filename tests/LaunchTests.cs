@@ -136,6 +136,12 @@ public class LaunchTests
                 "press NextRound", "wait 2");
             GameObject flyer = Engine.Objects.First(o => o.activeInHierarchy && o.GetComponent<Enemy>()?.air == true);
             Assert.True(Vector3.Distance(flyer.transform.position, new Vector3(-2, 0.22f, -15)) < 0.5f, flyer.transform.position.ToString());
+
+            // Slow frames (0.32 s each) through the change: the island still comes up
+            game.Do("press MenuButton");
+            Time.timeScale = 19.2f;
+            game.Do("press CandyIslandButton", "wait 3");
+            Assert.NotNull(Game.Obj("Candy Island"));
         }
     }
 
