@@ -52,12 +52,12 @@ public class UIAnimations : MonoBehaviour
         (GetComponent<CanvasGroup>()).alpha = 0;
 
         //Zoom in animation - Fade in
-        float speed = 0.2f * Time.timeScale, t = 0;
+        float speed = 0.2f, t = 0;
         while (GetComponent<CanvasGroup>().alpha != 1)
         {
             GetComponent<RectTransform>().localScale = new Vector3(Mathf.Lerp(3, 1, t / speed), Mathf.Lerp(3, 1, t / speed), Mathf.Lerp(3, 1, t / speed));
             GetComponent<CanvasGroup>().alpha = Mathf.Lerp(0, 1, t / speed);
-            t += Time.deltaTime;
+            t += Time.unscaledDeltaTime;
             yield return null;
         }
     }
@@ -91,13 +91,13 @@ public class UIAnimations : MonoBehaviour
     IEnumerator ZoomOutCoroutine()
     {
         //Zoom out animation - Fade out
-        float speed = 0.2f * Time.timeScale, t = 0;
+        float speed = 0.2f, t = 0;
         (GetComponent<CanvasGroup>()).alpha = 1;
         while ((GetComponent<CanvasGroup>()).alpha != 0)
         {
             GetComponent<RectTransform>().localScale = new Vector3(Mathf.Lerp(1, 3, t / speed), Mathf.Lerp(1, 3, t / speed), Mathf.Lerp(1, 3, t / speed));
             GetComponent<CanvasGroup>().alpha = Mathf.Lerp(1, 0, t / speed);
-            t += Time.deltaTime;
+            t += Time.unscaledDeltaTime;
             yield return null;
         }
         gameObject.SetActive(false);
@@ -111,12 +111,12 @@ public class UIAnimations : MonoBehaviour
     {
         //Zoom in animation - Fade in
         (GetComponent<CanvasGroup>()).alpha = 0;
-        float speed = 0.2f * Time.timeScale, t = 0;
+        float speed = 0.2f, t = 0;
         while ((GetComponent<CanvasGroup>()).alpha != 1)
         {
             GetComponent<RectTransform>().localScale = new Vector3(Mathf.Lerp(1, 0.83f, t / speed), Mathf.Lerp(1, 0.83f, t / speed), Mathf.Lerp(1, 0.83f, t / speed));
             GetComponent<CanvasGroup>().alpha = Mathf.Lerp(0, 1, t / speed);
-            t += Time.deltaTime;
+            t += Time.unscaledDeltaTime;
             yield return null;
         }
     }
@@ -128,13 +128,13 @@ public class UIAnimations : MonoBehaviour
     public IEnumerator BuildUIAnimationOUT()
     {
         //Zoom out animation - Fade out
-        float speed = 0.2f * Time.timeScale, t = 0;
+        float speed = 0.2f, t = 0;
         (GetComponent<CanvasGroup>()).alpha = 1;
         while ((GetComponent<CanvasGroup>()).alpha != 0)
         {
             GetComponent<RectTransform>().localScale = new Vector3(Mathf.Lerp(0.83f, 1, t / speed), Mathf.Lerp(0.83f, 1, t / speed), Mathf.Lerp(1, 1, t / speed));
             GetComponent<CanvasGroup>().alpha = Mathf.Lerp(1, 0, t / speed);
-            t += Time.deltaTime;
+            t += Time.unscaledDeltaTime;
             yield return null;
         }
 
@@ -147,11 +147,11 @@ public class UIAnimations : MonoBehaviour
     public IEnumerator TextAnimation()
     {
         //Zoom in animation - Fade in
-        float speed = 5 * Time.timeScale, t = 0;
+        float speed = 5, t = 0;
         while (speed + 0.1f > t)
         {
             transform.localScale = new Vector3(Mathf.Lerp(0, 1, t / speed), Mathf.Lerp(0, 1, t / speed), Mathf.Lerp(0, 1, t / speed));
-            t += Time.deltaTime;
+            t += Time.unscaledDeltaTime;
             yield return null;
         }
 

@@ -60,7 +60,21 @@ public class ShopTests
     {
         using (var game = new Game())
         {
-            game.Do("wait 6", "key escape");
+            // With time stopped (as by a pause) the window still zooms in, its text grows and it zooms out
+            game.Do("wait 6");
+            Time.timeScale = 0f;
+            game.Do("key escape", "wait 0.5");
+            UIAnimations window = Game.Get<UIAnimations>("QuiteGameWindow");
+            Assert.Equal(1f, window.GetComponent<CanvasGroup>().alpha);
+            window.StartCoroutine(window.TextAnimation());
+            game.Do("wait 5.2");
+            Assert.Equal(1f, window.transform.localScale.x);
+            window.ZoomOut();
+            game.Do("wait 0.5");
+            Assert.False(Game.Shown("QuiteGameWindow"));
+            Time.timeScale = 1f;
+
+            game.Do("key escape");
             Assert.True(Game.Shown("QuiteGameWindow"));
             Assert.Equal(0, PlayerPrefs.GetInt("PremiumDeathCount"));
             game.Do("press QuitGameButton");
