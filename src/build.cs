@@ -401,10 +401,9 @@ public class build : MonoBehaviour
 
             if (BuildUI.activeSelf)
             {
+                TotalMoney = MoneyScript.TotalMoney;
                 if (SelectedTile.GetComponent<Tile>().buildable == true)
                 {
-                    TotalMoney = MoneyScript.TotalMoney;
-
                     if (TotalMoney >= Turrets[1].GetComponent<TowerMain>().cost)
                     {
                         BuildTurretButton.interactable = true;
@@ -457,6 +456,15 @@ public class build : MonoBehaviour
                     else
                     {
                         BuildFlameThrowerButton.interactable = false;
+                    }
+
+                    if (TotalMoney >= Bubblegun.GetComponent<TowerMain>().cost)
+                    {
+                        BuildBubblegunButton.interactable = true;
+                    }
+                    else
+                    {
+                        BuildBubblegunButton.interactable = false;
                     }
                 }
 
@@ -741,7 +749,7 @@ public class build : MonoBehaviour
             ArmyTabButton.GetComponent<Image>().color = ArmyTabColor;
             WeaponSelect2.SetActive(false);
             WeaponSelect.SetActive(true);
-            ArmySelect.SetActive(true);
+            ArmySelect.SetActive(false);
         }
 
         if (WeaponSelect2.activeSelf == true)
@@ -821,6 +829,16 @@ public class build : MonoBehaviour
         if (BuildSuperTurretButton.interactable == true)
         {
             BuildSuperTurretButton.interactable = false;
+        }
+
+        if (BuildFlameThrowerButton.interactable == true)
+        {
+            BuildFlameThrowerButton.interactable = false;
+        }
+
+        if (BuildBubblegunButton.interactable == true)
+        {
+            BuildBubblegunButton.interactable = false;
         }
     }
 

@@ -25,6 +25,7 @@ public class BuildTests
             Assert.Contains("TurretInfoText", shown);
             Assert.Contains("range disc: yellow", shown);
             Assert.True(On("BuildTurretButton"));
+            Assert.False(Game.Shown("ArmySelect"));
 
             game.Do("press LaserInfo");
             Assert.True(Game.Shown("LaserInfoText"));
@@ -54,6 +55,12 @@ public class BuildTests
             Assert.Contains("BuildTurretButton is not interactable", game.Do("press BuildTurretButton"));
             Assert.Equal(0, Game.Obj("Tile4").transform.childCount);
             Assert.Equal(250, Game.Coins);
+
+            // The bubble gun's button follows the coins while its panel is open
+            game.Do("tap Tile2", "press BuildTurretButton", "tap Tile3", "press WeaponTabButton2", "press BubblegunInfo");
+            Assert.False(On("BuildBubblegunButton"));
+            game.Do("press AddCoinsButton", "press CoinPackage2Button", "press CloseGemConversionButton");
+            Assert.True(On("BuildBubblegunButton"));
         }
     }
 
