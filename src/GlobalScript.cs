@@ -200,7 +200,7 @@ public class GlobalScript : MonoBehaviour
     {
         if (GameOver == false && EnemyWaves.GetComponent<EnemyWaves>().WaveLevel == 1)
         {
-            if (GameStart == false && Input.GetMouseButton(0) && (EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId) == false))
+            if (GameStart == false && Input.GetMouseButton(0) && (EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1) == false))
             {
                 //Check if we hit a tile - if so set IntroTutorial to false
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);

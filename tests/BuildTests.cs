@@ -56,8 +56,16 @@ public class BuildTests
             Assert.Equal(0, Game.Obj("Tile4").transform.childCount);
             Assert.Equal(250, Game.Coins);
 
+            // A mouse click (no touch, as on a desktop) chooses a tile too
+            Vector3 at = Camera.main.WorldToScreenPoint(Game.Obj("Tile2").transform.position);
+            Input.SetMouse(at, true, false);
+            game.Do("wait 0.1");
+            Input.SetMouse(at, false, false);
+            game.Do("wait 0.2");
+            Assert.True(On("BuildTurretButton"));
+
             // The bubble gun's button follows the coins while its panel is open
-            game.Do("tap Tile2", "press BuildTurretButton", "tap Tile3", "press WeaponTabButton2", "press BubblegunInfo");
+            game.Do("press BuildTurretButton", "tap Tile3", "press WeaponTabButton2", "press BubblegunInfo");
             Assert.False(On("BuildBubblegunButton"));
             game.Do("press AddCoinsButton", "press CoinPackage2Button", "press CloseGemConversionButton");
             Assert.True(On("BuildBubblegunButton"));

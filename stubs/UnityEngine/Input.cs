@@ -1,4 +1,5 @@
-// Stand-in for Unity's Input, KeyCode and Touch: the host sets the mouse and keys (SetMouse, PressKey).
+// Stand-in for Unity's Input, KeyCode and Touch: the host sets the mouse and keys (SetMouse, PressKey); a
+// press is a touch unless the host says it is a mouse click.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,21 +14,25 @@ namespace UnityEngine
 
     public static class Input
     {
-        static bool hostDown, down, lastDown, pressed, released;
+        static bool hostDown, mouse, down, lastDown, pressed, released;
         static readonly List<KeyCode> queued = new List<KeyCode>(), keysDown = new List<KeyCode>();
 
         public static Vector3 mousePosition { get; private set; }
         public static bool multiTouchEnabled { get; set; } = true;
-        public static int touchCount { get { return down ? 1 : 0; } }
+        public static int touchCount { get { return down && !mouse ? 1 : 0; } }
 
         public static bool GetMouseButton(int button) { return button == 0 && down; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && pressed; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && released; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static Touch GetTouch(int index) { return new Touch { fingerId = index, position = mousePosition }; }
+        public static Touch GetTouch(int index)
+        {
+            if (index < 0 || index >= touchCount) throw new System.ArgumentException("Index out of bounds.");
+            return new Touch { fingerId = index, position = mousePosition };
+        }
 
         // Host-facing (not Unity API).
-        public static void SetMouse(Vector3 screenPosition, bool isDown) { mousePosition = screenPosition; hostDown = isDown; }
+        public static void SetMouse(Vector3 screenPosition, bool isDown, bool isTouch = true) { mousePosition = screenPosition; hostDown = isDown; mouse = !isTouch; }
         public static void PressKey(KeyCode key) { queued.Add(key); }
 
         internal static void BeginFrame()
@@ -42,7 +47,7 @@ namespace UnityEngine
         }
         internal static void Reset()
         {
-            hostDown = down = lastDown = pressed = released = false;
+            hostDown = mouse = down = lastDown = pressed = released = false;
             queued.Clear(); keysDown.Clear();
             mousePosition = Vector3.zero;
             multiTouchEnabled = true;
