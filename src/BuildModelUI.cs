@@ -161,6 +161,8 @@ public class BuildModelUI : MonoBehaviour {
 
         if (SelectedTower.GetComponent<TowerMain>().level == SelectedTower.GetComponent<TowerStats>().MaxLevel)
         {
+            InstantUpgradeButton.SetActive(false);
+            UpgradeButton.SetActive(true);
             UpgradeButton.GetComponent<Button>().interactable = false;
             UpgradeButton.transform.GetChild(0).GetComponent<Text>().text = "MAX LEVEL";
             UpgradeButton.transform.GetChild(1).gameObject.SetActive(false);

@@ -143,6 +143,12 @@ public class BuildTests
             Assert.Equal(3, TowerOn("Tile2").level);
             Assert.Equal("MAX LEVEL", Game.TextOf("UpgradeButtonText"));
             Assert.False(On("UpgradeButton"));
+
+            // The top-level tower chosen right after one that is upgrading shows MAX LEVEL, not the instant upgrade
+            game.Do("tap Tile3", "press BuildTurretButton", "tap Tile3", "press OpenUpgradeButton", "wait 1", "press UpgradeButton",
+                "tap Tile2", "press OpenUpgradeButton", "wait 1");
+            Assert.True(Game.Shown("UpgradeButton"));
+            Assert.False(Game.Shown("InstantUpgradeButton"));
         }
     }
 
