@@ -171,8 +171,8 @@ public class GlobalScript : MonoBehaviour
         GameOverAdvice.Add("Enemies get stronger & faster each round so be sure to\nupgrade or build new weapons\n");
         GameOverAdvice.Add("The freezer deals no damage but it slows the enemy down.\n Don't underestimate the power of these things!");
         GameOverAdviceText.text = GameOverAdvice[Random.Range(0, GameOverAdvice.Count)];
-        Camera.main.orthographicSize = 18 * Screen.height / Screen.width * 0.5f;
-        Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y + (18 * Screen.height / Screen.width * 0.5f) - 5, Camera.main.transform.position.z);
+        Camera.main.orthographicSize = 18f * Screen.height / Screen.width * 0.5f;
+        Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y + (18f * Screen.height / Screen.width * 0.5f) - 5, Camera.main.transform.position.z);
 
         SoldierCountText.text = "x 5";
         ArmyLevelText.text = "1";
@@ -207,7 +207,7 @@ public class GlobalScript : MonoBehaviour
                 RaycastHit hit;
                 if (Physics.Raycast(ray, out hit))
                 {
-                    if (hit.transform.GetComponent<Tile>().buildable == true)
+                    if (hit.transform.GetComponent<Tile>() && hit.transform.GetComponent<Tile>().buildable == true)
                     {
                         if (GameObject.FindWithTag("IntroTutorial"))
                             GameObject.FindWithTag("IntroTutorial").SetActive(false);

@@ -20,10 +20,10 @@ public class NotificationPanel : MonoBehaviour, IPointerUpHandler, IPointerDownH
 	bool RemoveNotification;
 	bool added;
     /// <summary>
-    /// These timers are static, so every panel shares them.
+    /// Each panel keeps its own timers.
     /// </summary>
-    static float t=0;
-    static float t2 = 0;
+    float t=0;
+    float t2 = 0;
     float FadeOutValue;
     public void Start()
     {
