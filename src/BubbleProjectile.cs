@@ -42,7 +42,7 @@ public class BubbleProjectile : MonoBehaviour {
 		GlobalScriptComponent.SoundsComponent.GetComponent<AudioSource>().PlayOneShot(GlobalScriptComponent.SoundsComponent.BubblePop, 0.6f);
 
 
-		GameObject EnemyBubbleInstantiate = (GameObject)Instantiate(BubblegunComponent.Bubble, enemy.transform.position, Quaternion.identity);
+		GameObject EnemyBubbleInstantiate = Instantiate(BubblegunComponent.Bubble, enemy.transform.position, Quaternion.identity);
 		EnemyBubbleInstantiate.SetActive(true);
 		// Parented to the spinning child so the bubble rises and turns with the enemy.
 		EnemyBubbleInstantiate.transform.parent = enemy.transform.GetChild(0).transform;

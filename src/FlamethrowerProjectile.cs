@@ -46,7 +46,7 @@ public class FlamethrowerProjectile : MonoBehaviour {
 				int randomGems = Random.Range(0, 7);
 				if (randomGems == 1)
 				{
-					GameObject Gem = Instantiate(build.GetComponent<TowerMain>().GlobalScriptComponent.Gem, new Vector3(1f, 0.22f, 5), build.GetComponent<TowerMain>().GlobalScriptComponent.Gem.transform.rotation) as GameObject;
+					GameObject Gem = Instantiate(build.GetComponent<TowerMain>().GlobalScriptComponent.Gem, new Vector3(1f, 0.22f, 5), build.GetComponent<TowerMain>().GlobalScriptComponent.Gem.transform.rotation);
 					Gem.transform.position = new Vector3(collision.transform.position.x, 0.52f, collision.transform.position.z);
 				}
 				// GetInt returns 0 when the key is missing, so the first kill stores 1.

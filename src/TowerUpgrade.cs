@@ -85,7 +85,7 @@ public class TowerUpgrade : MonoBehaviour
         BuildParticles.SetActive(true);
 
         //Spawn in new tower
-        GameObject NewTower = ((GameObject)Instantiate(NextUpgrade, transform.position, transform.rotation));
+        GameObject NewTower = Instantiate(NextUpgrade, transform.position, transform.rotation);
         NewTower.transform.parent = transform.parent;
 
         // Add object to created ists, to allow persitance after loading levels

@@ -142,7 +142,7 @@ public class projectile : MonoBehaviour
 				int chanceToKill = Random.Range(0,7);
 				if (chanceToKill == 1) 
 				{ 					
-					GameObject gem = (GameObject)Instantiate(build.GetComponent<TowerMain>().GlobalScriptComponent.Gem, new Vector3(1f,0.22f,5f), build.GetComponent<TowerMain>().GlobalScriptComponent.Gem.transform.rotation); 
+					GameObject gem = Instantiate(build.GetComponent<TowerMain>().GlobalScriptComponent.Gem, new Vector3(1f,0.22f,5f), build.GetComponent<TowerMain>().GlobalScriptComponent.Gem.transform.rotation); 
 					gem.transform.position = new Vector3(collision.gameObject.transform.position.x, 0.52f, collision.gameObject.transform.position.z);
 				}
 

@@ -83,7 +83,7 @@ public class soldier : MonoBehaviour
         int randomGems = Random.Range(0, 7);
         if (randomGems == 1)
         {
-            GameObject Gem = Instantiate(GlobalScriptComponent.Gem, new Vector3(1f, 0.22f, 5), GlobalScriptComponent.Gem.transform.rotation) as GameObject;
+            GameObject Gem = Instantiate(GlobalScriptComponent.Gem, new Vector3(1f, 0.22f, 5), GlobalScriptComponent.Gem.transform.rotation);
             Gem.transform.position = new Vector3(enemy.transform.position.x, 0.52f, enemy.transform.position.z);
         }
 
