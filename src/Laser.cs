@@ -115,7 +115,7 @@ public class Laser : MonoBehaviour
                 Line.points3[0] = FirePoint.position;
                 // Air enemies take the beam at a grandchild, ground enemies at the first child, so
                 // both prefab hierarchies must keep that order.
-                if (TargeterComponent.TheTarget.GetComponent<Enemy>().GetComponent<Enemy>().air)
+                if (TargeterComponent.TheTarget.GetComponent<Enemy>().air)
                 {
                     Line.points3[1] = TargeterComponent.TheTarget.gameObject.transform.GetChild(0).transform.GetChild(0).transform.position;
                 }
@@ -159,9 +159,9 @@ public class Laser : MonoBehaviour
                             }
                             // Switching the container off and on restarts it, even if it was still
                             // active from an earlier kill.
-                            EnemyDeathParticle.GetComponent<global::EnemyDeathParticle>().container.SetActive(false);
-                            EnemyDeathParticle.GetComponent<global::EnemyDeathParticle>().container.SetActive(true);
-                            EnemyDeathParticle.GetComponent<global::EnemyDeathParticle>().StartSetTag();
+                            EnemyDeathParticle.GetComponent<EnemyDeathParticle>().container.SetActive(false);
+                            EnemyDeathParticle.GetComponent<EnemyDeathParticle>().container.SetActive(true);
+                            EnemyDeathParticle.GetComponent<EnemyDeathParticle>().StartSetTag();
                             EnemyDeathParticle.tag = "EnemyDeathParticle";
                         }
                     }
@@ -178,9 +178,9 @@ public class Laser : MonoBehaviour
                             {
                                 EnemyDeathParticle.transform.position = new Vector3(TargeterComponent.TheTarget.transform.position.x, GetComponent<Targeter>().TheTarget.transform.position.y + 1f, GetComponent<Targeter>().TheTarget.transform.position.z);
                             }
-                            EnemyDeathParticle.GetComponent<global::EnemyDeathParticle>().container.SetActive(false);
-                            EnemyDeathParticle.GetComponent<global::EnemyDeathParticle>().container.SetActive(true);
-                            EnemyDeathParticle.GetComponent<global::EnemyDeathParticle>().StartSetTag();
+                            EnemyDeathParticle.GetComponent<EnemyDeathParticle>().container.SetActive(false);
+                            EnemyDeathParticle.GetComponent<EnemyDeathParticle>().container.SetActive(true);
+                            EnemyDeathParticle.GetComponent<EnemyDeathParticle>().StartSetTag();
                             EnemyDeathParticle.tag = "AirDeathParticle";
                         }
                     }
@@ -261,7 +261,7 @@ public class Laser : MonoBehaviour
             // The small X and Y offset keeps the freeze beam from lying exactly on the damage
             // beam.
             FreezeLine.points3[0] = new Vector3(FirePoint.transform.position.x + 0.1f, FirePoint.transform.position.y - 0.05f, FirePoint.transform.position.z);
-            if (TargeterComponent.TheTarget.GetComponent<Enemy>().GetComponent<Enemy>().air)
+            if (TargeterComponent.TheTarget.GetComponent<Enemy>().air)
             {
                 FreezeLine.points3[1] = TargeterComponent.TheTarget.gameObject.transform.GetChild(0).transform.GetChild(0).transform.position;
             }

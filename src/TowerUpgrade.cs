@@ -54,7 +54,7 @@ public class TowerUpgrade : MonoBehaviour
     private void UpgradeComplete()
     {
         //Play upgrade sound
-        ((GetComponent<TowerMain>().GlobalScriptComponent.SoundsComponent)).GetComponent<AudioSource>().PlayOneShot((GetComponent<TowerMain>().GlobalScriptComponent.SoundsComponent).UpgradeSound);
+        GetComponent<TowerMain>().GlobalScriptComponent.SoundsComponent.GetComponent<AudioSource>().PlayOneShot(GetComponent<TowerMain>().GlobalScriptComponent.SoundsComponent.UpgradeSound);
 
         //Show upgrade complete message
         if (GetComponent<TowerMain>().TowerName == "Turret")

@@ -49,7 +49,7 @@ public class UIAnimations : MonoBehaviour
     IEnumerator ZoomInCoroutine()
     {
         //Set Alpha to 0
-        (GetComponent<CanvasGroup>()).alpha = 0;
+        GetComponent<CanvasGroup>().alpha = 0;
 
         //Zoom in animation - Fade in
         float speed = 0.2f, t = 0;
@@ -68,7 +68,7 @@ public class UIAnimations : MonoBehaviour
     IEnumerator ZoomInSlowCoroutine()
     {
         //Set Alpha to 0
-        (GetComponent<CanvasGroup>()).alpha = 0;
+        GetComponent<CanvasGroup>().alpha = 0;
 
         //Zoom in animation - Fade in
         yield return new WaitForSeconds(0.4f);
@@ -92,8 +92,8 @@ public class UIAnimations : MonoBehaviour
     {
         //Zoom out animation - Fade out
         float speed = 0.2f, t = 0;
-        (GetComponent<CanvasGroup>()).alpha = 1;
-        while ((GetComponent<CanvasGroup>()).alpha != 0)
+        GetComponent<CanvasGroup>().alpha = 1;
+        while (GetComponent<CanvasGroup>().alpha != 0)
         {
             GetComponent<RectTransform>().localScale = new Vector3(Mathf.Lerp(1, 3, t / speed), Mathf.Lerp(1, 3, t / speed), Mathf.Lerp(1, 3, t / speed));
             GetComponent<CanvasGroup>().alpha = Mathf.Lerp(1, 0, t / speed);
@@ -110,9 +110,9 @@ public class UIAnimations : MonoBehaviour
     public IEnumerator BuildUIAnimationIN()
     {
         //Zoom in animation - Fade in
-        (GetComponent<CanvasGroup>()).alpha = 0;
+        GetComponent<CanvasGroup>().alpha = 0;
         float speed = 0.2f, t = 0;
-        while ((GetComponent<CanvasGroup>()).alpha != 1)
+        while (GetComponent<CanvasGroup>().alpha != 1)
         {
             GetComponent<RectTransform>().localScale = new Vector3(Mathf.Lerp(1, 0.83f, t / speed), Mathf.Lerp(1, 0.83f, t / speed), Mathf.Lerp(1, 0.83f, t / speed));
             GetComponent<CanvasGroup>().alpha = Mathf.Lerp(0, 1, t / speed);
@@ -129,8 +129,8 @@ public class UIAnimations : MonoBehaviour
     {
         //Zoom out animation - Fade out
         float speed = 0.2f, t = 0;
-        (GetComponent<CanvasGroup>()).alpha = 1;
-        while ((GetComponent<CanvasGroup>()).alpha != 0)
+        GetComponent<CanvasGroup>().alpha = 1;
+        while (GetComponent<CanvasGroup>().alpha != 0)
         {
             GetComponent<RectTransform>().localScale = new Vector3(Mathf.Lerp(0.83f, 1, t / speed), Mathf.Lerp(0.83f, 1, t / speed), Mathf.Lerp(1, 1, t / speed));
             GetComponent<CanvasGroup>().alpha = Mathf.Lerp(1, 0, t / speed);

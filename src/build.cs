@@ -624,14 +624,14 @@ public class build : MonoBehaviour
 
                     for (int i = 0, j = Soldiers.Length; i < j; i++)
                     {
-                        Soldiers[i].GetComponent<soldier>().damage = (Soldiers[i].GetComponent<soldier>().damage + 50);
+                        Soldiers[i].GetComponent<soldier>().damage = Soldiers[i].GetComponent<soldier>().damage + 50;
                     }
 
                     GameObject[] SoldiersDead = GameObject.FindGameObjectsWithTag("soldierDead");
 
                     for (int k = 0, l = SoldiersDead.Length; k < l; k++)
                     {
-                        SoldiersDead[k].GetComponent<soldier>().damage = (SoldiersDead[k].GetComponent<soldier>().damage + 50);
+                        SoldiersDead[k].GetComponent<soldier>().damage = SoldiersDead[k].GetComponent<soldier>().damage + 50;
                     }
 
                     SoldierDamage += 50;

@@ -89,7 +89,7 @@ public class projectile : MonoBehaviour
 		if (collision.gameObject.tag == "enemy")
 		{
 			var T = TurretComponent.Blast;
-			if (build.GetComponent<Collider>().transform.transform.GetComponent<turret>().Blast) 
+			if (build.GetComponent<turret>().Blast) 
 			{
 				T.SetActive(false);
 				T.SetActive(true);
@@ -111,7 +111,7 @@ public class projectile : MonoBehaviour
 
 				//trigger particle
 				var ParticleContainer = GameObject.FindWithTag("EnemyDeathParticleActive");
-				if (ParticleContainer != null && ParticleContainer) 
+				if (ParticleContainer != null) 
 				{
 					ParticleContainer.transform.position = collision.gameObject.transform.position;
 					if (collision.gameObject.GetComponent<Enemy>().air == true) 

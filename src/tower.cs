@@ -122,7 +122,7 @@ public class tower : MonoBehaviour
 			if (collision.gameObject.GetComponent<Enemy>().air == false) 
 			{
 			GameObject ParticleContainer = GameObject.FindWithTag("EnemyDeathParticleActive");
-			if (ParticleContainer != null && ParticleContainer) 
+			if (ParticleContainer != null) 
 			{
 				ParticleContainer.transform.position = collision.gameObject.transform.position;
 				ParticleContainer.GetComponent<EnemyDeathParticle>().container.SetActive(false);
@@ -135,7 +135,7 @@ public class tower : MonoBehaviour
 			else
 			{
 			GameObject ParticleContainer = GameObject.FindWithTag("AirDeathParticleActive");
-			if (ParticleContainer != null && ParticleContainer) 
+			if (ParticleContainer != null) 
 			{
 				ParticleContainer.transform.position = new Vector3(collision.gameObject.transform.position.x, collision.gameObject.transform.position.y+1, collision.gameObject.transform.position.z);
 				ParticleContainer.GetComponent<EnemyDeathParticle>().container.SetActive(false);
