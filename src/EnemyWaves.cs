@@ -162,8 +162,6 @@ public class EnemyWaves : MonoBehaviour
 
             AudioComponent.PlayOneShot(SoundsComponent.EnemiesCleared, 1f);
 
-            var currency = ES2.Load<int>("coinsdata.es?encrypt=true&password=CHANGE_ME_SAVE_PASSWORD");
-
             MoneyScript.AddMoney(200);
             MoneyScript.SaveMoney();
 

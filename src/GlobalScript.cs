@@ -233,7 +233,7 @@ public class GlobalScript : MonoBehaviour
                 {
                     Vector3 screenPos = Camera.main.WorldToScreenPoint(Tower.transform.position);
 
-                    UpgradeTutorial.transform.position = new Vector3(screenPos.x, screenPos.y, screenPos.z);
+                    UpgradeTutorial.transform.position = screenPos;
                     UpgradeTutorial.SetActive(true);
                     UpgradeTutorialDisplayed = true;
                 }

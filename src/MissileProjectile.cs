@@ -68,7 +68,7 @@ public class MissileProjectile : MonoBehaviour {
 	
 				if(target)
 				{
-                    transform.LookAt(new Vector3(targetlook.transform.position.x, targetlook.transform.position.y, targetlook.transform.position.z));
+                    transform.LookAt(targetlook.transform.position);
                     // MoveTowards never overshoots. FireSpeed is in units per second, so FireSpeed
                     // 20 at 60 fps moves about 0.33 units a frame.
                     transform.position = Vector3.MoveTowards(transform.position, targetlook.transform.position, MissileComponent.FireSpeed * Time.deltaTime);

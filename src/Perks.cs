@@ -120,7 +120,6 @@ public class Perks : MonoBehaviour {
             // Gems are saved before the perk flag is set.
             ES2.Save(TotalGems - 5, "gemsdata.es?encrypt=true&password=YOUR_SAVE_PASSWORD");
             UpdateGems();
-            GameObject button = EventSystem.current.currentSelectedGameObject;
             SelectedTower.GetComponent<TowerPerks>().Laser = true;
             // Only a turret component gets the laser switched on. Other towers just keep the flag.
             if (SelectedTower.GetComponent<turret>())
@@ -143,7 +142,6 @@ public class Perks : MonoBehaviour {
         {
             ES2.Save(TotalGems - 5, "gemsdata.es?encrypt=true&password=YOUR_SAVE_PASSWORD");
             UpdateGems();
-            GameObject button = EventSystem.current.currentSelectedGameObject;
             SelectedTower.GetComponent<TowerPerks>().Air = true;
         }
     }
@@ -161,7 +159,6 @@ public class Perks : MonoBehaviour {
         {
             ES2.Save(TotalGems - 5, "gemsdata.es?encrypt=true&password=YOUR_SAVE_PASSWORD");
             UpdateGems();
-            GameObject button = EventSystem.current.currentSelectedGameObject;
             SelectedTower.GetComponent<TowerPerks>().FreezeLaser= true;
             // The freeze laser is switched on for either a turret or a Laser component.
             if (SelectedTower.GetComponent<turret>())

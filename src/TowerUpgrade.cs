@@ -101,11 +101,9 @@ public class TowerUpgrade : MonoBehaviour
         //Copy any already earned collected amounts to new tower
         if (GetComponent<TowerCoins>())
         {
-            int ET = GetComponent<TowerCoins>().CoinsEarned;
-
             if (GetComponent<TowerCoins>().CoinsEarned != 0)
             {
-                NewTower.GetComponent<TowerCoins>().CoinsEarned = ET;
+                NewTower.GetComponent<TowerCoins>().CoinsEarned = GetComponent<TowerCoins>().CoinsEarned;
                 NewTower.GetComponent<TowerCoins>().CoinsCollect.SetActive(true);
             }
         }

@@ -84,7 +84,7 @@ public class UIScript : MonoBehaviour
 
 
 		Vector3 pos = Camera.main.WorldToScreenPoint (IntroTutorialTilePosition);
-		IntroTutorial.transform.position = new Vector3 (pos.x, pos.y, pos.z);//Get the intro tutorial tile position
+		IntroTutorial.transform.position = pos;//Get the intro tutorial tile position
 
 		if (PlayerPrefs.GetInt("RareGemsWindow") == 1 && PlayerPrefs.GetInt ("premium") != 1 && PlayerPrefs.GetInt("PremiumDeathCount") > 3) {
 			

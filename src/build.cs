@@ -650,7 +650,7 @@ public class build : MonoBehaviour
         StartCoroutine(GetComponent<BuildModelUI>().HideBuiltSelectUI());
 
         SelectedTileScreenPoint = Camera.main.WorldToScreenPoint(new Vector3(SelectedTile.transform.position.x, SelectedTile.transform.position.y + 0.8f, SelectedTile.transform.position.z));
-        BuildDescriptionBubble.transform.position = new Vector3(SelectedTileScreenPoint.x, SelectedTileScreenPoint.y, SelectedTileScreenPoint.z);
+        BuildDescriptionBubble.transform.position = SelectedTileScreenPoint;
 
         if (GlobalScriptComponent.WeaponBubble == true)
         BuildDescriptionBubble.transform.GetChild(1).gameObject.SetActive(true);

@@ -79,7 +79,7 @@ public class projectile : MonoBehaviour
 
 		if (target)
 		{
-			transform.LookAt(new Vector3(targetlook.transform.position.x, targetlook.transform.position.y, targetlook.transform.position.z));
+			transform.LookAt(targetlook.transform.position);
 			transform.position = Vector3.MoveTowards(transform.position, targetlook.transform.position, TurretComponent.FireSpeed*Time.deltaTime);
 		}
 	}

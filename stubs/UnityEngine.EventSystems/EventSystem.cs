@@ -8,9 +8,6 @@ namespace UnityEngine.EventSystems
         // Host-facing (not Unity API): true while the current press is on UI.
         public bool PointerOverUI;
 
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
-
         public bool IsPointerOverGameObject() { return PointerOverUI; }
         public bool IsPointerOverGameObject(int pointerId) { return PointerOverUI; }
     }

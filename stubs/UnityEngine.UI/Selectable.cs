@@ -7,11 +7,10 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
 
-        // Unity's IsActive() && IsInteractable(); a press selects the object first, as Selectable.OnPointerDown does.
+        // Unity's IsActive() && IsInteractable().
         internal bool TakesPress()
         {
             if (gameObject == null || !gameObject.activeInHierarchy || !enabled || !interactable) return false;
-            if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject);
             return true;
         }
     }
