@@ -42,10 +42,10 @@ public class BubbleProjectile : MonoBehaviour {
 		GlobalScriptComponent.SoundsComponent.GetComponent<AudioSource>().PlayOneShot(GlobalScriptComponent.SoundsComponent.BubblePop, 0.6f);
 
 
-		GameObject EnemyBubbleInstantiate = Instantiate(BubblegunComponent.Bubble, enemy.transform.position, Quaternion.identity);
-		EnemyBubbleInstantiate.SetActive(true);
+		GameObject EnemyBubble = Instantiate(BubblegunComponent.Bubble, enemy.transform.position, Quaternion.identity);
+		EnemyBubble.SetActive(true);
 		// Parented to the spinning child so the bubble rises and turns with the enemy.
-		EnemyBubbleInstantiate.transform.parent = enemy.transform.GetChild(0).transform;
+		EnemyBubble.transform.parent = enemy.transform.GetChild(0).transform;
 
 		float speed = 3f;
 
@@ -90,7 +90,7 @@ public class BubbleProjectile : MonoBehaviour {
 		enemy.gameObject.GetComponent<Enemy>().alive = false;
 		enemy.gameObject.GetComponent<Enemy>().tag = "enemyDead";
 		enemy.GetComponent<Enemy>().shadow.SetActive(true);
-		Destroy(EnemyBubbleInstantiate);
+		Destroy(EnemyBubble);
 
 		// Lifetime kill counter stored in PlayerPrefs. It is shared with the damage kills below.
 		int EnemiesKilled = PlayerPrefs.GetInt("EnemiesKilled");

@@ -313,7 +313,7 @@ public class GlobalScript : MonoBehaviour
         GameObject[] Enemies = GameObject.FindGameObjectsWithTag("enemy");
         GameObject[] DeadEnemies = GameObject.FindGameObjectsWithTag("enemyDead");
         GameObject[] BuiltTiles = GameObject.FindGameObjectsWithTag("BuiltTile");
-        GameObject[] BuildTiles = GameObject.FindGameObjectsWithTag("BuildModel");
+        GameObject[] BuildModels = GameObject.FindGameObjectsWithTag("BuildModel");
 
         foreach (GameObject tower in Towers)
         {
@@ -337,9 +337,9 @@ public class GlobalScript : MonoBehaviour
             builtTile.tag = "BuildTile";
         }
 
-        foreach (GameObject buildTile in BuildTiles)
+        foreach (GameObject buildModel in BuildModels)
         {
-            buildTile.SetActive(false);
+            buildModel.SetActive(false);
         }
         GameStart = false;
         GameOver = false;

@@ -8,10 +8,10 @@ public class MapSetup : MonoBehaviour
     void Start()
     {
         // Each BuildTile grows by 0.01 on X and Z and shrinks by 0.01 on Y, once per scene start.
-        GameObject[] enemies = GameObject.FindGameObjectsWithTag("BuildTile");
-        foreach (GameObject enemy in enemies)
+        GameObject[] tiles = GameObject.FindGameObjectsWithTag("BuildTile");
+        foreach (GameObject tile in tiles)
         {
-            enemy.transform.localScale = new Vector3(enemy.transform.localScale.x + 0.01f, enemy.transform.localScale.y - 0.01f, enemy.transform.localScale.z + 0.01f);
+            tile.transform.localScale = new Vector3(tile.transform.localScale.x + 0.01f, tile.transform.localScale.y - 0.01f, tile.transform.localScale.z + 0.01f);
         }
     }
 

@@ -111,9 +111,9 @@ public class Perks : MonoBehaviour {
         int TotalGems = ES2.Load<int>("gemsdata.es?encrypt=true&password=YOUR_SAVE_PASSWORD");
         if (TotalGems < 5)
         {
-            GameObject IAPComponent = GameObject.FindWithTag("IAP");
-            IAPComponent.transform.GetChild(2).transform.gameObject.SetActive(true);
-            IAPComponent.transform.GetChild(2).GetComponent<UIAnimations>().ZoomIn();
+            GameObject IAP = GameObject.FindWithTag("IAP");
+            IAP.transform.GetChild(2).transform.gameObject.SetActive(true);
+            IAP.transform.GetChild(2).GetComponent<UIAnimations>().ZoomIn();
         }
         else
         {
@@ -134,9 +134,9 @@ public class Perks : MonoBehaviour {
         int TotalGems = ES2.Load<int>("gemsdata.es?encrypt=true&password=YOUR_SAVE_PASSWORD");
         if (TotalGems < 5)
         {
-            GameObject IAPComponent = GameObject.FindWithTag("IAP");
-            IAPComponent.transform.GetChild(2).transform.gameObject.SetActive(true);
-            IAPComponent.transform.GetChild(2).GetComponent<UIAnimations>().ZoomIn();
+            GameObject IAP = GameObject.FindWithTag("IAP");
+            IAP.transform.GetChild(2).transform.gameObject.SetActive(true);
+            IAP.transform.GetChild(2).GetComponent<UIAnimations>().ZoomIn();
         }
         else
         {
@@ -151,9 +151,9 @@ public class Perks : MonoBehaviour {
         int TotalGems = ES2.Load<int>("gemsdata.es?encrypt=true&password=YOUR_SAVE_PASSWORD");
         if (TotalGems < 5)
         {
-            GameObject IAPComponent = GameObject.FindWithTag("IAP");
-            IAPComponent.transform.GetChild(2).transform.gameObject.SetActive(true);
-            IAPComponent.transform.GetChild(2).GetComponent<UIAnimations>().ZoomIn();
+            GameObject IAP = GameObject.FindWithTag("IAP");
+            IAP.transform.GetChild(2).transform.gameObject.SetActive(true);
+            IAP.transform.GetChild(2).GetComponent<UIAnimations>().ZoomIn();
         }
         else
         {

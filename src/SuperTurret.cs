@@ -102,15 +102,15 @@ public class SuperTurret : MonoBehaviour
                 //if target is in air
                 if (GetComponent<Targeter>().TheTarget.GetComponent<Enemy>().air)
                 {
-                    Vector3 fixedpos = TurretMesh.transform.rotation.eulerAngles;
-                    fixedpos.x = -15f;
-                    TurretMesh.transform.rotation = Quaternion.Euler(fixedpos);
+                    Vector3 AirLook = TurretMesh.transform.rotation.eulerAngles;
+                    AirLook.x = -15f;
+                    TurretMesh.transform.rotation = Quaternion.Euler(AirLook);
                 }
                 else
                 {
-                    Vector3 fixedpos2 = TurretMesh.transform.rotation.eulerAngles;
-                    fixedpos2.x = 0;
-                    TurretMesh.transform.rotation = Quaternion.Euler(fixedpos2);
+                    Vector3 GroundLook = TurretMesh.transform.rotation.eulerAngles;
+                    GroundLook.x = 0;
+                    TurretMesh.transform.rotation = Quaternion.Euler(GroundLook);
                 }
 
                 //fire
@@ -258,15 +258,15 @@ public class SuperTurret : MonoBehaviour
             //if target is in air
             if (TargeterComponent.TheTarget.GetComponent<Enemy>().air)
             {
-                Vector3 fixedpos = TurretMesh.transform.rotation.eulerAngles;
-                fixedpos.x = -15f;
-                TurretMesh.transform.rotation = Quaternion.Euler(fixedpos);
+                Vector3 AirLook = TurretMesh.transform.rotation.eulerAngles;
+                AirLook.x = -15f;
+                TurretMesh.transform.rotation = Quaternion.Euler(AirLook);
             }
             else
             {
-                Vector3 fixedpos2 = TurretMesh.transform.rotation.eulerAngles;
-                fixedpos2.x = 0;
-                TurretMesh.transform.rotation = Quaternion.Euler(fixedpos2);
+                Vector3 GroundLook = TurretMesh.transform.rotation.eulerAngles;
+                GroundLook.x = 0;
+                TurretMesh.transform.rotation = Quaternion.Euler(GroundLook);
             }
 
             
@@ -378,15 +378,15 @@ public class SuperTurret : MonoBehaviour
             //if target is in air
             if (TargeterComponent.TheTarget.GetComponent<Enemy>().air)
             {
-                Vector3 fixedpos = TurretMesh.transform.rotation.eulerAngles;
-                fixedpos.x = -15f;
-                TurretMesh.transform.rotation = Quaternion.Euler(fixedpos);
+                Vector3 AirLook = TurretMesh.transform.rotation.eulerAngles;
+                AirLook.x = -15f;
+                TurretMesh.transform.rotation = Quaternion.Euler(AirLook);
             }
             else
             {
-                Vector3 fixedpos2 = TurretMesh.transform.rotation.eulerAngles;
-                fixedpos2.x = 0;
-                TurretMesh.transform.rotation = Quaternion.Euler(fixedpos2);
+                Vector3 GroundLook = TurretMesh.transform.rotation.eulerAngles;
+                GroundLook.x = 0;
+                TurretMesh.transform.rotation = Quaternion.Euler(GroundLook);
             }
 
 

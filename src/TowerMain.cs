@@ -14,7 +14,7 @@ public class TowerMain : MonoBehaviour
     public bool active;                              // Tower active
 
     /// <summary>
-	/// GatherComponents this instance.
+	/// Start this instance.
 	/// </summary>
 	void Start()
     {

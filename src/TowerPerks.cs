@@ -9,7 +9,7 @@ public class TowerPerks : MonoBehaviour
     public bool FreezeLaser;                       // FreezeLaser tower perk
 
     /// <summary>
-    /// GatherComponents this instance.
+    /// Start this instance.
     /// </summary>
     void Start()
     {

@@ -17,7 +17,7 @@ public class TowerUpgrade : MonoBehaviour
     private UniqueSaveManager SaveManager;            // Save manager                    
 
     /// <summary>
-    /// GatherComponents this instance.
+    /// Start this instance.
     /// </summary>
     void Start()
     {

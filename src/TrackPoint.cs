@@ -10,7 +10,7 @@ public class TrackPoint : MonoBehaviour
 
 
     /// <summary>
-    /// GatherComponents this instance.
+    /// Start this instance.
     /// </summary>
     void Start()
     {

@@ -10,7 +10,7 @@ public class UIScript : MonoBehaviour
 {
 
 	//Buttons
-	public Button MenuButton;//^_^Button 
+	public Button MenuButton;//Menu button
 
 	//GameObjects
 	public GameObject MenuUI;//Menu user interface
@@ -483,25 +483,25 @@ public class UIScript : MonoBehaviour
 	//Pause wave function by freezeing enemies and towers and soldiers
 	public void PauseWave (GameObject PauseButton){
 
-		GameObject[] Enemy = GameObject.FindGameObjectsWithTag ("enemy");
-		GameObject[] Soldier = GameObject.FindGameObjectsWithTag ("soldier");
-		GameObject[] Tower = GameObject.FindGameObjectsWithTag ("Tower");
+		GameObject[] Enemies = GameObject.FindGameObjectsWithTag ("enemy");
+		GameObject[] Soldiers = GameObject.FindGameObjectsWithTag ("soldier");
+		GameObject[] Towers = GameObject.FindGameObjectsWithTag ("Tower");
 
 
 		if (PlayerPrefs.GetInt ("PauseWave") == 0) {
 			PlayerPrefs.SetInt ("PauseWave", 1);
 			GameObject.FindGameObjectWithTag("GlobalScript").GetComponent<GlobalScript>().WavePaused = true;
 
-			foreach (GameObject enemy in Enemy) {
+			foreach (GameObject enemy in Enemies) {
 				enemy.GetComponent<Enemy> ().speed = 0;
 
 			}
-			foreach (GameObject tower in Tower) {
+			foreach (GameObject tower in Towers) {
 				if (tower.GetComponent<TowerMain>()) {
 					tower.GetComponent<TowerMain> ().DisableTower ();
 				}
 			}
-			foreach (GameObject soldier in Soldier) {
+			foreach (GameObject soldier in Soldiers) {
 				soldier.GetComponent<soldier> ().speed = 0;
 			}
 
@@ -511,19 +511,19 @@ public class UIScript : MonoBehaviour
 		} else if(PlayerPrefs.GetInt ("PauseWave") == 1) {
 			PlayerPrefs.SetInt ("PauseWave", 0);
 			GameObject.FindGameObjectWithTag("GlobalScript").GetComponent<GlobalScript>().WavePaused = false;
-			foreach (GameObject enemy in Enemy) {
+			foreach (GameObject enemy in Enemies) {
 				if (enemy.GetComponent<Enemy> ().isFrozen)
 					enemy.GetComponent<Enemy> ().speed = enemy.GetComponent<Enemy> ().FrozenSpeed;
 				else
 					enemy.GetComponent<Enemy> ().speed = enemy.GetComponent<Enemy> ().OriginalSpeed;
 
 			}
-			foreach (GameObject tower in Tower) {
+			foreach (GameObject tower in Towers) {
 				if (tower.GetComponent<TowerMain>()) {
 					tower.GetComponent<TowerMain> ().EnableTower ();
 				}
 			}
-			foreach (GameObject soldier in Soldier) {
+			foreach (GameObject soldier in Soldiers) {
 				soldier.GetComponent<soldier> ().speed = 1;
 			}
 

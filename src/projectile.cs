@@ -88,12 +88,12 @@ public class projectile : MonoBehaviour
 	{
 		if (collision.gameObject.tag == "enemy")
 		{
-			var T = TurretComponent.Blast;
-			if (build.GetComponent<turret>().Blast) 
+			var Blast = TurretComponent.Blast;
+			if (Blast) 
 			{
-				T.SetActive(false);
-				T.SetActive(true);
-				T.transform.position = collision.transform.position;
+				Blast.SetActive(false);
+				Blast.SetActive(true);
+				Blast.transform.position = collision.transform.position;
 			}
 
 			collision.gameObject.GetComponent<Enemy>().health -= TurretComponent.damage;
@@ -139,8 +139,8 @@ public class projectile : MonoBehaviour
 				TargetComponent.badguys.Remove(collision.gameObject);
 				TargetComponent.airenemies.Remove(collision.gameObject);
 				
-				int chanceToKill = Random.Range(0,7);
-				if (chanceToKill == 1) 
+				int randomGems = Random.Range(0,7);
+				if (randomGems == 1) 
 				{ 					
 					GameObject gem = Instantiate(build.GetComponent<TowerMain>().GlobalScriptComponent.Gem, new Vector3(1f,0.22f,5f), build.GetComponent<TowerMain>().GlobalScriptComponent.Gem.transform.rotation); 
 					gem.transform.position = new Vector3(collision.gameObject.transform.position.x, 0.52f, collision.gameObject.transform.position.z);

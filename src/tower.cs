@@ -93,11 +93,11 @@ public class tower : MonoBehaviour
 			GlobalScriptComponent.GameOverUI.SetActive(true);
 			GlobalScriptComponent.GameOverUI.transform.GetChild(0).GetComponent<UIAnimations>().ZoomIn();
 
-			GameObject[] enemycount = GameObject.FindGameObjectsWithTag("enemy");	
-			foreach (GameObject master in enemycount) 
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");	
+			foreach (GameObject enemy in enemies) 
 			{
-				master.GetComponent<Enemy>().speed = 0;
-				master.gameObject.tag = "enemyDead";
+				enemy.GetComponent<Enemy>().speed = 0;
+				enemy.gameObject.tag = "enemyDead";
 			}
 		}
 	}
@@ -208,11 +208,11 @@ public class tower : MonoBehaviour
 			GlobalScriptComponent.GameOverUI.SetActive(true);
 			GlobalScriptComponent.GameOverUI.transform.GetChild(0).GetComponent<UIAnimations>().ZoomIn();
 
-			GameObject[] enemycount = GameObject.FindGameObjectsWithTag("enemy");	
-			foreach (GameObject master in enemycount) 
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");	
+			foreach (GameObject enemy in enemies) 
 			{
-				master.GetComponent<Enemy>().speed = 0;
-				master.gameObject.tag = "enemyDead";
+				enemy.GetComponent<Enemy>().speed = 0;
+				enemy.gameObject.tag = "enemyDead";
 			}
 			}
 		}
