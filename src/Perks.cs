@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 /// <summary>
 /// Perk screen for the tower on the selected tile. It shows the perk sections for that tower type
 /// and spends gems to add perks.

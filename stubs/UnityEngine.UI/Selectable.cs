@@ -10,8 +10,7 @@ namespace UnityEngine.UI
         // Unity's IsActive() && IsInteractable().
         internal bool TakesPress()
         {
-            if (gameObject == null || !gameObject.activeInHierarchy || !enabled || !interactable) return false;
-            return true;
+            return gameObject != null && gameObject.activeInHierarchy && enabled && interactable;
         }
     }
 }
